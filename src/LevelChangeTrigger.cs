@@ -1,0 +1,88 @@
+using UnityEngine;
+using TMPro;
+using UnityEngine.SceneManagement;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Level exit: while the player is inside the trigger, pressing E starts a hold timer that loads
+/// nextLevelName once holdDuration has passed.
+/// </summary>
+public class LevelChangeTrigger : MonoBehaviour
+{
+    public string nextLevelName;
+    public TMP_Text skipText; 
+    public TMP_Text leaveText;
+    public float holdDuration = 1.0f; 
+    public GameObject loadingScreen;
+    
+    private bool playerInRange = false;
+    private bool skipKeyPressed = false;
+    private float holdTimer = 0f;
+
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.CompareTag("Player"))
+        {
+            playerInRange = true;
+            holdTimer = 0f;
+
+            // The prompt depends on the static tutorial flag: the leave text after the full
+            // tutorial, the skip text before it.
+            if (TutorialScript.tutorialfullcomplete)
+            {
+                leaveText.gameObject.SetActive(true);
+            }
+            else
+            {
+                skipText.gameObject.SetActive(true);
+            }
+        }
+    }
+
+    private void OnTriggerExit(Collider other)
+    {
+        if (other.CompareTag("Player"))
+        {
+            playerInRange = false;
+            // Only skipText is hidden on exit, so leaveText stays visible after the player walks
+            // away.
+            skipText.gameObject.SetActive(false);
+        }
+    }
+
+    void Update()
+    {
+        if (playerInRange && Input.GetKeyDown(KeyCode.E))
+        {
+            // skipKeyPressed is never cleared, so after one press the timer counts while the
+            // player is in range, with no need to hold the key.
+            skipKeyPressed = true;
+        }
+
+        if (skipKeyPressed && playerInRange)
+        {
+            holdTimer += Time.deltaTime;
+            if (holdTimer >= holdDuration)
+            {
+                // This runs on every frame once the timer passes holdDuration, so more than one
+                // load coroutine can start before the scene switches.
+                StartCoroutine(LoadNextLevelAsync());
+            }
+        }
+        else
+        {
+            holdTimer = 0f;
+        }
+    }
+
+    IEnumerator LoadNextLevelAsync()
+    {
+        AsyncOperation asyncLoad = SceneManager.LoadSceneAsync(nextLevelName);
+
+        while (!asyncLoad.isDone)
+        {
+            yield return null; 
+        }
+    }
+}
