@@ -16,26 +16,27 @@ public class SceneLoader : MonoBehaviour
 
     private System.Collections.IEnumerator LoadSceneAsync()
     {
+        // This object must outlive its scene, which the loading screen replaces, to start the
+        // second load.
+        DontDestroyOnLoad(gameObject);
         AsyncOperation asyncLoadLoadingScreen = SceneManager.LoadSceneAsync(loadingScreenSceneName);
-        // With activation off, isDone stays false and the load stops near 90%, so this loop, and
-        // the one below, never finish.
-        asyncLoadLoadingScreen.allowSceneActivation = false;
 
         while (!asyncLoadLoadingScreen.isDone)
         {
             yield return null;
         }
 
-        // When the first scene does activate it replaces this object's scene, which ends this
-        // coroutine unless the object persists.
         AsyncOperation asyncLoadNextScene = SceneManager.LoadSceneAsync(sceneToLoad);
         asyncLoadNextScene.allowSceneActivation = false;
 
-        while (!asyncLoadNextScene.isDone)
+        // With activation off the load stops at 0.9 and isDone stays false until it is allowed.
+        while (asyncLoadNextScene.progress < 0.9f)
         {
             yield return null;
         }
 
         asyncLoadNextScene.allowSceneActivation = true;
+        // Its work is done; it would otherwise linger in every later scene.
+        Destroy(gameObject);
     }
 }

@@ -341,7 +341,6 @@ if (isWithinHideableBox)
             if (jumpsRemaining > 0 && Input.GetButtonDown("Jump") && !isJumping)
             {
                 Jump();
-                jumpsRemaining--;
                 isJumping = true;
             }
 
@@ -379,8 +378,6 @@ if (isWithinHideableBox)
             velocity.y = Mathf.Sqrt(jumpForce * -2f * Physics.gravity.y);
             isJumping = true;
             isDoubleJumping = !characterController.isGrounded; // Set isDoubleJumping based on grounded state
-            // Jump takes one jump itself, and the air-jump branch takes another, so an air jump
-            // costs two.
             jumpsRemaining--;
 
             if (jump != null && playerAudioSource != null)
@@ -457,6 +454,7 @@ private void OnCollisionEnter(Collision collision)
         if (pickedUpItem != null)
         {
         pickedUpItem.Pickup();
+        pickUpItem = pickedUpItem;
         canPickup = false;
         Inventory = 1;
         Debug.Log("Zenergy picked up");
@@ -470,6 +468,7 @@ private void OnCollisionEnter(Collision collision)
         if (pickedUpItem != null)
         {
         pickedUpItem.Pickup();
+        pickUpItem = pickedUpItem;
         canPickup = false;
         Inventory = 2;
         Debug.Log("coffee cubed picked up");
@@ -483,6 +482,7 @@ private void OnCollisionEnter(Collision collision)
         if (pickedUpItem != null)
         {
         pickedUpItem.Pickup();
+        pickUpItem = pickedUpItem;
         canPickup = false;
         Inventory = 3;
         Debug.Log("secondsight picked up");
