@@ -20,6 +20,7 @@ public class TutorialTests
         Assert.Equal("Hide!", Text("Title1"));
         Assert.Equal("Camera turns on in: 4s", Text("Countdown1"));
         Assert.Contains("alpha 0.0001", Shown("Wall 2"));
+        Assert.Null(Shown("SecondSight Icon"));
 
         WalkTo(11f);
         Run("wait 0.1", "press Q", "wait 4");
