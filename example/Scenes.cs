@@ -78,7 +78,7 @@ public static partial class Game
         logo.gameObject.AddComponent<RotateImage>().uiImage = logo;
         Image arrow = Ui<Image>("Arrow");
         arrow.gameObject.AddComponent<HoverImage>().uiImage = arrow;
-        TextMeshProUGUI title = Ui<TextMeshProUGUI>("Title", text: "Frog Heist");
+        TextMeshProUGUI title = Ui<TextMeshProUGUI>("Title", text: "Sneak In");
         title.gameObject.AddComponent<TextHoverEffect>().textMeshPro = title;
         GameObject shake = Make("Shake");
         shake.AddComponent<RectTransform>();

@@ -174,7 +174,10 @@ namespace UnityEngine
             {
                 if (Math.Abs(d[i]) < 1e-8)
                 {
-                    if (o[i] < lo[i] || o[i] > hi[i]) return null;
+                    if (o[i] < lo[i] || o[i] > hi[i])
+                    {
+                        return null;
+                    }
                     continue;
                 }
                 double t1 = (lo[i] - o[i]) / d[i], t2 = (hi[i] - o[i]) / d[i];
