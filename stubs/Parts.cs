@@ -49,7 +49,6 @@ namespace UnityEngine
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0,
         FreezeRotationX = 16,
         FreezeRotationZ = 64
     }
