@@ -202,7 +202,7 @@ public static partial class Game
         for (int i = 0; i < items.Length; i++)
         {
             // In the Tutorial the can stands on the path; in the Level the pickups stand off it.
-            GameObject item = level ? Make(items[i], 6f * (i + 1), 0.5f, -8f, tag: items[i]) : Make(items[i], 6f, 0.5f, 0f, tag: items[i]);
+            GameObject item = Make(items[i], 6f * (i + 1), 0.5f, level ? -8f : 0f, tag: items[i]);
             Box(item, 1f, false);
             var pickup = item.AddComponent<PickUpItem>();
             pickup.pickupImage = icons[i].gameObject;

@@ -126,18 +126,19 @@ namespace UnityEngine
                 }
                 else if (entered)
                 {
-                    a.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(m => m.Call("OnCollisionEnter", new Collision { gameObject = b.gameObject }));
-                    b.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(m => m.Call("OnCollisionEnter", new Collision { gameObject = a.gameObject }));
+                    Send(a, b, "OnCollisionEnter", other => new Collision { gameObject = other.gameObject });
                 }
             }
             contacts.Clear();
             contacts.UnionWith(now);
         }
 
-        private static void Send(Collider a, Collider b, string message)
+        // Both objects get the message, each about the other.
+        private static void Send(Collider a, Collider b, string message, Func<Collider, object> about = null)
         {
-            a.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(m => m.Call(message, b));
-            b.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(m => m.Call(message, a));
+            about ??= other => other;
+            a.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(m => m.Call(message, about(b)));
+            b.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(m => m.Call(message, about(a)));
         }
     }
 
