@@ -232,7 +232,7 @@ public static partial class Game
             objective.activeCam = boxCam;
 
             GameObject security = Make("Security Light", 36f, 4f, 0f);
-            objective.spotlight = security.AddComponent<Light>();
+            security.AddComponent<Light>();
             security.AddComponent<BlinkingSpotlight>();
             Beam(security.transform, 36f);
             hidingBox = HidingBox(36f, hide, unhide, followCam, boxCam, player.transform);
@@ -248,6 +248,11 @@ public static partial class Game
             var wall = Make("Wall", 42f, 1f, 10f).AddComponent<BoxCollider>();
             wall.size = new Vector3(4f, 3f, 0.4f);
             Box(Make("Enemy", 60f, 0f, 20f, tag: "Enemy"), 1f, false);
+
+            // The sabotage turns this light off for good, so it does not blink.
+            GameObject office = Make("Office Light", 45f, 4f, 0f);
+            objective.spotlight = office.AddComponent<Light>();
+            Beam(office.transform, 45f);
 
             GameObject briefcase = Make("BriefCase", 48f, 0.5f, 0f, tag: "BriefCase");
             Box(briefcase, 1f);

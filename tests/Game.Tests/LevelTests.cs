@@ -22,8 +22,11 @@ public class LevelTests
     }
 
     [Fact]
-    public void Job18_SabotageTurnsTheSecurityLightOff()
+    public void Job18_SabotageTurnsTheOfficeLightOffForGood()
     {
+        Start("Level", "wait 0.1", "move Player 45 0 0", "wait 0.2");
+        Assert.NotNull(Shown("GameOver"));
+
         Start("Level", "wait 0.1");
         WalkTo(17.6f);
         WalkTo(29.2f);
@@ -33,12 +36,17 @@ public class LevelTests
         Assert.NotNull(Shown("Sabotage"));
         Run("wait 0.15");
         Assert.Null(Shown("Sabotage"));
-        Assert.Contains("light off", Shown("Security Light"));
-        Assert.False(GameObject.Find("Security Light").transform.GetComponentInChildren<Collider>().enabled);
         Run("wait 1.1");
         Assert.Equal("It's Just Business", Text("Title1"));
         Run("move Player 30 0 10", "wait 0.1");
         Assert.Equal(0, Get<CinemachineVirtualCamera>("Box Cam").Priority);
+
+        // Past a whole blink cycle of the Security Light, the Office Light stays off.
+        Run("wait 9");
+        Assert.Contains("light off", Shown("Office Light"));
+        Assert.False(GameObject.Find("Office Light").transform.GetComponentInChildren<Collider>().enabled);
+        Run("move Player 45 0 0", "wait 0.2");
+        Assert.Null(Shown("GameOver"));
     }
 
     [Fact]
@@ -88,11 +96,12 @@ public class LevelTests
     public void Job21_GuardSeesThePlayerButNotThroughTheWall()
     {
         Start("Level", "wait 0.1", "move Player 40 0 0");
-        WalkTo(44f);
+        WalkTo(42.8f);
+        Assert.Null(Shown("GameOver"));
         Assert.Equal(1, Count(Printed(), "Player detected!"));
 
         Start("Level", "wait 0.1", "move Wall 42 1 1.5", "move Player 40 0 0");
-        WalkTo(44f);
+        WalkTo(42.8f);
         Assert.Equal(0, Count(Printed(), "Player detected!"));
 
         GameObject player = GameObject.Find("Player");
