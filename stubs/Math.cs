@@ -40,7 +40,7 @@ namespace UnityEngine
 
         public static float Angle(Vector3 from, Vector3 to)
         {
-            float d = Mathf.Clamp01Signed(Dot(from.normalized, to.normalized));
+            float d = Math.Clamp(Dot(from.normalized, to.normalized), -1f, 1f);
             return (float)(Math.Acos(d) * 180.0 / Math.PI);
         }
 
@@ -192,7 +192,6 @@ namespace UnityEngine
         public static float Sqrt(float f) => (float)Math.Sqrt(f);
         public static int CeilToInt(float f) => (int)Math.Ceiling(f);
         public static float Clamp01(float f) => f < 0f ? 0f : f > 1f ? 1f : f;
-        internal static float Clamp01Signed(float f) => f < -1f ? -1f : f > 1f ? 1f : f;
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
     }
 

@@ -14,8 +14,6 @@ namespace UnityEngine
 
         public abstract Bounds bounds { get; }
 
-        internal bool Live => enabled && !destroyed && gameObject.activeInHierarchy;
-
         internal override string Show() => "collider " + (enabled ? "on" : "off");
     }
 
@@ -91,7 +89,7 @@ namespace UnityEngine
         }
 
         private static IEnumerable<Collider> Colliders() =>
-            Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>()).Where(c => c.Live);
+            Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled);
 
         private static bool Moves(Collider c) => c is CharacterController || c.GetComponent<Rigidbody>() != null;
 
