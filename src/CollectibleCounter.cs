@@ -99,6 +99,7 @@ public class CollectibleCounter : MonoBehaviour
         if (other.CompareTag(evil))
         {
             playerInRange = false;
+            skipKeyPressed = false;
             leaveText.gameObject.SetActive(false);
         }
     }
@@ -220,8 +221,8 @@ public class CollectibleCounter : MonoBehaviour
                 Objective4();
             }
 
-            // E only needs a single press; skipKeyPressed then stays true, and the timer runs
-            // while the player remains in range.
+            // E only needs a single press; the timer then runs while the player remains in range.
+            // Leaving clears the press, so coming back needs a new one.
             if (playerInRange && Input.GetKeyDown(KeyCode.E))
             {
                 Debug.Log("Skip key pressed");
@@ -233,13 +234,15 @@ public class CollectibleCounter : MonoBehaviour
                 holdTimer += Time.deltaTime;
                 if (holdTimer >= holdDuration)
                 {
-                    // Starts a new load every frame once the hold passes, until the scene changes.
+                    // Clearing the press starts the load once, not again each frame until it is
+                    // done.
+                    skipKeyPressed = false;
                     StartCoroutine(LoadNextLevelAsync());
                 }
             }
             else
             {
-                // Leaving range resets the hold time, but skipKeyPressed stays set.
+                // Leaving range resets the hold time.
                 holdTimer = 0f;
             }
         }

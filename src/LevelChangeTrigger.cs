@@ -45,9 +45,9 @@ public class LevelChangeTrigger : MonoBehaviour
         if (other.CompareTag("Player"))
         {
             playerInRange = false;
-            // Only skipText is hidden on exit, so leaveText stays visible after the player walks
-            // away.
+            skipKeyPressed = false;
             skipText.gameObject.SetActive(false);
+            leaveText.gameObject.SetActive(false);
         }
     }
 
@@ -55,8 +55,8 @@ public class LevelChangeTrigger : MonoBehaviour
     {
         if (playerInRange && Input.GetKeyDown(KeyCode.E))
         {
-            // skipKeyPressed is never cleared, so after one press the timer counts while the
-            // player is in range, with no need to hold the key.
+            // After one press the timer counts while the player is in range, with no need to hold
+            // the key; leaving clears the press.
             skipKeyPressed = true;
         }
 
@@ -65,8 +65,8 @@ public class LevelChangeTrigger : MonoBehaviour
             holdTimer += Time.deltaTime;
             if (holdTimer >= holdDuration)
             {
-                // This runs on every frame once the timer passes holdDuration, so more than one
-                // load coroutine can start before the scene switches.
+                // Clearing the press starts the load once, not again each frame until it is done.
+                skipKeyPressed = false;
                 StartCoroutine(LoadNextLevelAsync());
             }
         }

@@ -11,7 +11,7 @@ public class MenuAnim : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        animator.SetTrigger("IdleC");
+        animator.SetBool("IdleC", true);
     }
 
     // Update is called once per frame

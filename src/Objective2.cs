@@ -71,6 +71,7 @@ public class Objective2 : MonoBehaviour
         if (other.CompareTag("Player"))
         {
             playerInRange = false;
+            skipKeyPressed = false;
             sabotageText.gameObject.SetActive(false);
             Debug.Log("Text is false");
 
@@ -92,8 +93,7 @@ public class Objective2 : MonoBehaviour
     }
 
     /// <summary>
-    /// skipKeyPressed stays true after leaving range. On re-entry the timer restarts without a
-    /// fresh E press.
+    /// Leaving range clears skipKeyPressed, so on re-entry the timer waits for a fresh E press.
     /// </summary>
     void complete()
     {

@@ -13,8 +13,7 @@ public class ThirdPersonController : MonoBehaviour
     public float jumpForce = 8f;
     public int maxJumps = 2;
     /// <summary>
-    /// canPickup is never set back to true in this class, so only one pickup can be collected per
-    /// controller instance.
+    /// canPickup is false from a pickup until that item is used, so one item is held at a time.
     /// </summary>
     private bool canPickup = true;
     public bool canMove = true;
@@ -99,8 +98,6 @@ public class ThirdPersonController : MonoBehaviour
     public PickUpItem pickUpItem;
     private void Update()
     {
-        // MovePlayer and UpdateAnimator run twice per frame, here and again below, so movement,
-        // gravity and jump checks apply twice per frame.
         MovePlayer();
         UpdateAnimator();
 
@@ -128,6 +125,7 @@ if (tutorialScriptPresence)
             // The item is used up only when transparentWalls is set; otherwise Inventory stays at
             // 3.
             Inventory = 0;
+            canPickup = true;
         }
     }
     }
@@ -153,6 +151,7 @@ else if (!tutorialScriptPresence)
                 pickUpItem.HidePickupImage();
             }
             Inventory = 0;
+            canPickup = true;
             }
             else if (Inventory==2)
             {
@@ -162,9 +161,13 @@ else if (!tutorialScriptPresence)
 
                 // Attempt to hide pickup image here
                 Debug.Log("Attempting to hide pickup image (LEVEL)");
-                // Unlike the Zenergy branch, there is no null check on pickUpItem here.
-                pickUpItem.HidePickupImage();
+                // An item carried in from another scene has no pickUpItem here.
+                if (pickUpItem != null)
+                {
+                    pickUpItem.HidePickupImage();
+                }
                 Inventory=0;
+                canPickup = true;
             }
             else if (Inventory==3)
             {
@@ -175,8 +178,12 @@ else if (!tutorialScriptPresence)
 
                     // Attempt to hide pickup image here
                     Debug.Log("Attempting to hide pickup image (LEVEL)");
-                    pickUpItem.HidePickupImage();
+                    if (pickUpItem != null)
+                    {
+                        pickUpItem.HidePickupImage();
+                    }
                     Inventory=0;
+                    canPickup = true;
                 }
             }
     }
@@ -215,9 +222,6 @@ if (isWithinHideableBox)
             // not the animator.
             isWalking = Mathf.Abs(Input.GetAxis("Horizontal")) > 0.1f || Mathf.Abs(Input.GetAxis("Vertical")) > 0.1f;
 
-            MovePlayer();
-            UpdateAnimator();
-
             // Update isWalking state outside of MovePlayer()
             isWalking = Mathf.Abs(Input.GetAxis("Horizontal")) > 0.1f || Mathf.Abs(Input.GetAxis("Vertical")) > 0.1f;
              // Update isWalking state outside of MovePlayer()
@@ -252,11 +256,8 @@ if (isWithinHideableBox)
         // Rotation input
         float rotationInput = Input.GetAxis("HorizontalRotation");
 
-        // Apply rotation to the player
+        // Rotation to apply to the player
         float rotationAmount = rotationInput * rotationSpeed * Time.deltaTime;
-        // Rotation is applied here and again below when it exceeds 0.1, so a strong turn input
-        // rotates twice.
-        transform.Rotate(0f, rotationAmount, 0f);
 
         // Movement input
         float horizontalInput = Input.GetAxis("Horizontal");
@@ -317,7 +318,8 @@ if (isWithinHideableBox)
         // Check if player is grounded
         if (characterController.isGrounded)
         {
-            // Touching the ground restores the full jump count every frame.
+            // Touching the ground stops the fall and restores the full jump count every frame.
+            velocity.y = 0f;
             jumpsRemaining = maxJumps;
 
             if (Input.GetButtonDown("Jump"))
@@ -346,9 +348,9 @@ if (isWithinHideableBox)
 
         }
 
-        // Apply gravity
+        // Apply gravity; the x and z velocity was moved above already
         velocity.y += Physics.gravity.y * Time.deltaTime;
-        characterController.Move(velocity * Time.deltaTime);
+        characterController.Move(new Vector3(0f, velocity.y, 0f) * Time.deltaTime);
 
         // Check if player is falling
         if (!characterController.isGrounded && !isFalling)

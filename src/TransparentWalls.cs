@@ -19,7 +19,9 @@ public class TransparentWalls : MonoBehaviour
 
     public void MakeWallsTransparent(float transparency, float duration)
     {
-        // Call the coroutine to fade the material to transparency
+        // Call the coroutine to fade the material to transparency; an earlier fade still waiting
+        // is stopped, so it cannot restore opacity during this one.
+        StopAllCoroutines();
         StartCoroutine(FadeToTransparency(transparency, duration));
     }
 
@@ -55,8 +57,7 @@ public class TransparentWalls : MonoBehaviour
             foreach (Material material in materials)
             {
                 Color color = material.color;
-                // Restores alpha to 1 rather than the original value; overlapping calls can clear
-                // isTransparent while another fade is still running.
+                // Restores alpha to 1 rather than the original value.
                 color.a = 1f;
                 material.color = color;
             }

@@ -172,6 +172,8 @@ namespace UnityEngine
             }
         }
 
+        internal static void StopRoutines(MonoBehaviour owner) => routines.RemoveAll(r => r.owner == owner);
+
         // Runs a coroutine to its next yield; false once it has ended.
         private static bool Advance(Routine r)
         {

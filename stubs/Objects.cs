@@ -152,6 +152,8 @@ namespace UnityEngine
 
         public void StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
 
+        public void StopAllCoroutines() => Engine.StopRoutines(this);
+
         // Runs a message found by name on the script's class, private ones too; an exception is
         // logged and play goes on, as in the engine.
         internal bool Call(string message, params object[] args)

@@ -32,6 +32,9 @@ public class LevelTests
         WalkTo(29.2f);
         Assert.NotNull(Shown("Sabotage"));
         Assert.Equal(1, Get<CinemachineVirtualCamera>("Box Cam").Priority);
+        // A press, then leaving: coming back needs a new press.
+        Run("press E", "wait 0.5", "move Player 30 0 10", "wait 0.1", "move Player 30 0 0", "wait 1.1");
+        Assert.NotNull(Shown("Sabotage"));
         Run("press E", "wait 0.9");
         Assert.NotNull(Shown("Sabotage"));
         Run("wait 0.15");

@@ -116,6 +116,7 @@ public class MenuTests
             Run("wait 0.3");
             Assert.InRange(Get<Image>("Arrow").rectTransform.anchoredPosition.y, -10f, 10f);
             Assert.InRange(Get<TMPro.TMP_Text>("Title").rectTransform.anchoredPosition.y, -10f, 10f);
+            Assert.InRange(Get<RectTransform>("Shake").anchoredPosition.x, -5f, 5f);
             Transform badge = GameObject.Find("Badge").transform;
             Assert.InRange(badge.localScale.x, 25f, 30f);
             Assert.Equal(-1f, badge.forward.z, 3);

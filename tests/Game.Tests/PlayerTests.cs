@@ -8,29 +8,32 @@ public class PlayerTests
     [Fact]
     public void Job8_WalksAlongWorldAxesFacingItsWayAndTurnsOnTheArrows()
     {
-        Start("Tutorial", "wait 0.1", "hold D", "wait 0.5", "release D");
-        Assert.True(At("Player").x > 2f);
+        // Easing in to moveSpeed 5, a second's walk is short of 5 m.
+        Start("Tutorial", "wait 0.1", "hold D", "wait 1", "release D");
+        Assert.InRange(At("Player").x, 4f, 5f);
         Assert.Equal(0f, At("Player").z, 3);
         Assert.Equal(1f, GameObject.Find("Player").transform.forward.x, 3);
         Assert.Contains("♪ Step", Printed());
 
-        Run("hold W", "wait 0.3", "release W", "wait 0.1");
+        Run("hold W", "wait 0.5", "release W", "wait 0.1");
         Assert.True(At("Player").z > 1f);
         Assert.Equal(1f, GameObject.Find("Player").transform.forward.z, 3);
 
         Vector3 before = At("Player");
-        Run("hold RightArrow", "wait 0.3", "release RightArrow");
+        Run("hold RightArrow", "wait 0.9", "release RightArrow");
         Assert.Equal(before.x, At("Player").x, 3);
         Assert.Equal(before.z, At("Player").z, 3);
-        Assert.True(GameObject.Find("Player").transform.forward.x > 0.5f);
+        // At rotationSpeed 100 degrees a second, a quarter turn.
+        Assert.Equal(1f, GameObject.Find("Player").transform.forward.x, 2);
     }
 
     [Fact]
     public void Job9_JumpsLandsAndJumpsOnceMoreInTheAir()
     {
-        Start("Level", "wait 0.1", "press Space", "wait 0.3");
-        Assert.True(At("Player").y > 2f);
-        Run("wait 2");
+        // jumpForce 8 is the jump's height.
+        Start("Level", "wait 0.1", "press Space", "wait 1.25");
+        Assert.InRange(At("Player").y, 7.5f, 8.01f);
+        Run("wait 1.4");
         Assert.Equal(0f, At("Player").y);
 
         Run("press Space", "wait 1.05");
@@ -39,10 +42,14 @@ public class PlayerTests
         Assert.True(At("Player").y > y + 0.5f);
 
         // One air jump only: a third Space after the animation does not lift it again.
-        Run("wait 0.95");
+        Run("wait 1.5");
         y = At("Player").y;
         Run("press Space", "wait 0.1");
         Assert.True(At("Player").y < y);
+
+        // Standing a while builds no speed for a fall off a ledge.
+        Run("wait 5", "move Player 0 5 0", "wait 0.1");
+        Assert.True(At("Player").y > 4.9f);
     }
 
     [Fact]
@@ -68,7 +75,7 @@ public class PlayerTests
         Assert.Contains("renderer on", Shown("Body"));
         Assert.NotNull(Shown("Hide"));
         Assert.Null(Shown("Unhide"));
-        Run("hold D", "wait 0.3", "release D");
+        Run("hold D", "wait 0.5", "release D");
         Assert.True(At("Player").x > 13f);
     }
 
@@ -136,6 +143,12 @@ public class PlayerTests
         Assert.Contains("alpha 0.0001", Shown("Wall 1"));
         Run("wait 20.1");
         Assert.Contains("alpha 1", Shown("Wall 1"));
+
+        // An item carried in from the Tutorial is used in the Level all the same.
+        Start("Tutorial", "wait 0.1", "move Player 6 0 0", "wait 0.1", "move Player 24 0 0", "wait 0.1",
+            "press E", "wait 1.1", "press E");
+        Assert.DoesNotContain("Exception", Printed());
+        Assert.Equal(0, ThirdPersonController.Inventory);
     }
 
     [Fact]

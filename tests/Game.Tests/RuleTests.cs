@@ -75,12 +75,14 @@ public class RuleTests
     }
 
     [Fact]
-    public void Exit_LeavingBeforeTheSecondResetsTheHold()
+    public void Exit_LeavingBeforeTheSecondCancelsThePressAndTheHold()
     {
         Start("Tutorial", "wait 0.1", "move Player 24 0 0", "wait 0.1", "press E", "wait 0.7",
-            "move Player 24 0 10", "wait 0.1", "move Player 24 0 0", "wait 0.7");
+            "move Player 24 0 10", "wait 0.1", "move Player 24 0 0", "wait 1.1");
         Assert.Equal("Tutorial", ActiveScene);
         Assert.Null(Shown("Leave"));
+        Run("press E", "wait 0.7");
+        Assert.Equal("Tutorial", ActiveScene);
         Run("wait 0.4");
         Assert.Equal("Level", ActiveScene);
     }
