@@ -222,11 +222,6 @@ if (isWithinHideableBox)
             // not the animator.
             isWalking = Mathf.Abs(Input.GetAxis("Horizontal")) > 0.1f || Mathf.Abs(Input.GetAxis("Vertical")) > 0.1f;
 
-            // Update isWalking state outside of MovePlayer()
-            isWalking = Mathf.Abs(Input.GetAxis("Horizontal")) > 0.1f || Mathf.Abs(Input.GetAxis("Vertical")) > 0.1f;
-             // Update isWalking state outside of MovePlayer()
-            isWalking = Mathf.Abs(Input.GetAxis("Horizontal")) > 0.1f || Mathf.Abs(Input.GetAxis("Vertical")) > 0.1f;
-
             // Check if player is walking and not hiding, play foot step sound
             if (isWalking && characterController.isGrounded && !isHiding && playerAudioSource != null && !playerAudioSource.isPlaying)
             {
