@@ -271,10 +271,9 @@ if (isWithinHideableBox)
 
             if (Mathf.Abs(horizontalInput) > 0.1f)
             {
-                Vector3 targetVelocityX = new Vector3(horizontalInput, 0f, 0f) * moveSpeed;
                 // Lerp with factor 0.1 closes 10% of the gap each call, so the speed eases in;
                 // releasing the input stops it at once.
-                velocity.x = Mathf.Lerp(velocity.x, targetVelocityX.x, 0.1f);
+                velocity.x = Mathf.Lerp(velocity.x, horizontalInput * moveSpeed, 0.1f);
             }
             else
             {
@@ -283,8 +282,7 @@ if (isWithinHideableBox)
 
             if (Mathf.Abs(verticalInput) > 0.1f)
             {
-                Vector3 targetVelocityZ = new Vector3(0f, 0f, verticalInput) * moveSpeed;
-                velocity.z = Mathf.Lerp(velocity.z, targetVelocityZ.z, 0.1f);
+                velocity.z = Mathf.Lerp(velocity.z, verticalInput * moveSpeed, 0.1f);
             }
             else
             {
