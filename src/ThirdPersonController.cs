@@ -140,7 +140,7 @@ else if (!tutorialScriptPresence)
             {
             // The speed boost lasts 10 seconds; using it again before then multiplies the boosted
             // speed again, and each reset goes back to the stored base speed.
-            DoubleSpeed();
+            BoostSpeed();
             StartCoroutine(ResetSpeedAfterDuration(10f));
 
             // Attempt to hide pickup image here
@@ -214,7 +214,7 @@ if (isWithinHideableBox)
             }
             else
             {
-                saveLevel();
+                LoadSavepoint();
             }
         }
 
@@ -555,10 +555,9 @@ private void ShowFromHideableBox()
         moveSpeed = originalMoveSpeed;
     }
 
-    private void DoubleSpeed()
+    private void BoostSpeed()
     {
-        // Despite the method's name, this multiplies the current speed by 1.6; at the default 5 it
-        // gives 8.
+        // Multiplies the current speed by 1.6; at the default 5 it gives 8.
         moveSpeed *= 1.6f;
     }
 
@@ -617,7 +616,7 @@ private void ShowFromHideableBox()
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
     }
 
-    private void saveLevel()
+    private void LoadSavepoint()
     {
         // This flag is reset when the scene is reloaded unless the object persists.
         savedSceneLoaded = true;
